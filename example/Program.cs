@@ -40,13 +40,13 @@ public static class Program
             return;
         }
         var frames = 1;
-        var player = GameObject.FindGameObjectWithTag("Player");
         if (words[0] == "wait")
         {
             frames = (int)Math.Ceiling(float.Parse(words[1]) / Step);
         }
         else if (words[0] == "trigger" || words[0] == "collide")
         {
+            var player = GameObject.FindGameObjectWithTag("Player");
             var other = words[0] == "trigger" ? GameObject.FindGameObjectWithTag(words[1]) : GameObject.Find(words[1]);
             if (player == null || other == null)
             {

@@ -9,12 +9,10 @@ namespace UnityEngine
 {
     public class AndroidJavaObject
     {
-        public readonly string className;
         public readonly List<(string method, object[] args)> calls = new List<(string, object[])>();
 
         public AndroidJavaObject(string className)
         {
-            this.className = className;
         }
 
         public T Call<T>(string methodName, params object[] args)
