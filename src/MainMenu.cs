@@ -91,10 +91,11 @@ public class MainMenu : MonoBehaviour {
 		pnl_mainPnal.SetActive (false);
 		pnl_CarShowPnal.SetActive (true);
 		nextBtn.SetActive(true);
+		prevBtn.SetActive(count > 0);
 		ShowRoom.SetActive (true);
-		// Entering the showroom always spawns Car1 at the display point; showCar later replaces it
-		// as count changes.
-		currentCar = Instantiate(Car1, carInstatiatePos.position, carInstatiatePos.rotation) as GameObject;
+		// Entering the showroom spawns the car that count points at (the last one selected or shown)
+		// at the display point; showCar replaces it as count changes.
+		showCar();
 
         AdsManager.Instance.ShowInterstitail();
     }
@@ -421,8 +422,9 @@ public class MainMenu : MonoBehaviour {
     }
     public void criminalPnl_Back()
     {
-        // CarSelect destroyed the display car, so going back has to spawn one again.
-        currentCar = Instantiate(Car1, carInstatiatePos.position, carInstatiatePos.rotation) as GameObject;
+        // CarSelect destroyed the display car, so going back has to spawn the selected one again.
+        prevBtn.SetActive(count > 0);
+        showCar();
         pnl_CriminalPanal.SetActive(false);
         pnl_CarShowPnal.SetActive(true);
  

@@ -120,6 +120,7 @@ public class collisionManager : MonoBehaviour
                 col.GetComponent<Rigidbody>().isKinematic = true;
                 if (UIManager.isMap == true)
                 {
+                    MinMap.GetComponent<bl_MiniMap>().ToggleSize();
                     UIManager.isMap = false;
                 }
                 Invoke("lvlFailed", 1f);

@@ -91,8 +91,9 @@ public class UIManager : MonoBehaviour {
         }
         pausePanal.SetActive (false);
 		Time.timeScale=1;
-        // Restores normal speed again a second later, after any freeze still pending from pause's
-        // delayed time() call.
+        // Drops the freeze still pending from pause's delayed time() call when resuming within
+        // that second, then restores normal speed again a second later.
+        CancelInvoke("time");
         Invoke("time1", 1);
     }
     public void fnc_next()

@@ -156,6 +156,11 @@ namespace UnityEngine
             Engine.invokes.Add((this, methodName, Engine.clock + time));
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(i => i.script == this && i.method == methodName);
+        }
+
         public static void print(object message)
         {
             Console.WriteLine(message);

@@ -90,6 +90,8 @@ public class JobTests
         Assert.True(Shown("Car3(Clone)") && Shown("carLock3") && Shown("nextBtn"));
         Do("Carback1");
         Assert.True(Shown("pnl_mainPnal") && !Shown("ShowRoom") && Obj("Car3(Clone)") == null);
+        Do("Showroom");
+        Assert.True(Shown("Car3(Clone)") && Shown("carLock3") && Shown("prevBtn") && Obj("Car1(Clone)") == null);
     }
 
     [Fact]
@@ -130,7 +132,8 @@ public class JobTests
         Assert.Equal(1, PlayerPrefs.GetInt("MyCar"));
         Assert.True(Shown("pnl_CriminalPanal") && !Shown("pnl_CarShowPnal") && Obj("Car2(Clone)") == null);
         Do("criminalPnl_Back");
-        Assert.True(Shown("pnl_CarShowPnal") && Shown("ShowRoom") && Shown("Car1(Clone)") && !Shown("pnl_CriminalPanal"));
+        Assert.True(Shown("pnl_CarShowPnal") && Shown("ShowRoom") && Shown("Car2(Clone)") && !Shown("pnl_CriminalPanal"));
+        Assert.Null(Obj("Car1(Clone)"));
     }
 
     [Fact]
@@ -338,6 +341,8 @@ public class JobTests
         Assert.Equal(1, Time.timeScale);
         Do("wait 1");
         Assert.Equal(0, Time.timeScale);
+        Do("fnc_Resume", "ToggleSize", "map", "pause", "fnc_Resume", "wait 2");
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
