@@ -230,9 +230,9 @@ public class MainMenu : MonoBehaviour {
     public void CarBuy()
     {
         // Parses the on-screen balance, so the label must hold a plain integer.
-        int myCrs = int.Parse(TotalCoins.text);
+        int myCoins = int.Parse(TotalCoins.text);
         networkErrorPnal.SetActive(false);
-        if (count == 1 && myCrs >= 3500)
+        if (count == 1 && myCoins >= 3500)
         {
             carLock2.SetActive(false);
             PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - 3500);
@@ -243,7 +243,7 @@ public class MainMenu : MonoBehaviour {
 
             print("Unlock on 3500 coins");
         }
-        else if (count == 2 && myCrs >= 5500)
+        else if (count == 2 && myCoins >= 5500)
         {
             carLock3.SetActive(false);
             PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - 5500);
@@ -254,7 +254,7 @@ public class MainMenu : MonoBehaviour {
             print("Unlock on 5500 coins");
 
         }
-        else if (count == 3 && myCrs >= 7500)
+        else if (count == 3 && myCoins >= 7500)
         {
             carLock4.SetActive(false);
             PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") - 7500);
