@@ -120,7 +120,7 @@ public class UIManager : MonoBehaviour {
         {
             isAccelrate = true;
         }
-        else if (true == isAccelrate)
+        else if (isAccelrate == true)
         {
             isStaring = false;
             isAccelrate = false;
